@@ -1,0 +1,38 @@
+using UnityEngine.UI;
+
+public class DialogCharacterSwitch : BaseGameDialog
+{
+	public int currentCharacterIndex;
+
+	public StreetsOfRage2Cheat cheat;
+
+	public Button[] characterButtons;
+
+	private void OnEnable()
+	{
+	}
+
+	public void OnCharacterSelected(int id)
+	{
+	}
+
+	/// <summary>
+	/// Hides the current character's button and shows the rest; an index outside the array shows
+	/// all.
+	/// </summary>
+	public void SetCharacterButtonVisibility(int cIndex)
+	{
+		currentCharacterIndex = cIndex;
+		for (int i = 0; i < characterButtons.Length; i++)
+		{
+			if (i != currentCharacterIndex)
+			{
+				characterButtons[i].gameObject.SetActive(value: true);
+			}
+			else
+			{
+				characterButtons[i].gameObject.SetActive(value: false);
+			}
+		}
+	}
+}
