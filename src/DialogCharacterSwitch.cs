@@ -4,16 +4,18 @@ public class DialogCharacterSwitch : BaseGameDialog
 {
 	public int currentCharacterIndex;
 
-	public StreetsOfRage2Cheat cheat;
+	public StreetsOfRageCheat cheat;
 
 	public Button[] characterButtons;
 
 	private void OnEnable()
 	{
+		SetCharacterButtonVisibility(currentCharacterIndex);
 	}
 
 	public void OnCharacterSelected(int id)
 	{
+		SetCharacterButtonVisibility(id);
 	}
 
 	/// <summary>

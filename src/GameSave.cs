@@ -1,0 +1,6 @@
+public class GameSave
+{
+    public static GameSave Instance { get; } = new GameSave();
+
+    public bool CheatEnabled;
+}

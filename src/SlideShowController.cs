@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SlideShowController : MonoBehaviour
+{
+    public bool Enable;
+}
