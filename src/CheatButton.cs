@@ -13,7 +13,8 @@ public class CheatButton : MonoBehaviour
     void Awake()
     {
         button = GetComponent<Button>();
-        // The stored block starts as the activated look; its other fields keep their defaults.
+        // The stored block starts as the button's own colours with the activated look.
+        cb = button.colors;
         cb.normalColor = ActivatedColor;
         cb.highlightedColor = ActivatedColor;
         cb.colorMultiplier = 1f;

@@ -214,7 +214,7 @@ namespace UnityEngine.UI
 
     public record struct ColorBlock
     {
-        public Color normalColor, highlightedColor;
+        public Color normalColor, highlightedColor, pressedColor, selectedColor, disabledColor;
         public float colorMultiplier;
     }
 }

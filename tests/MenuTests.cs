@@ -41,14 +41,14 @@ public class MenuTests : IDisposable
     public void CheatButtonColoursAlternateWithEachToggle()
     {
         var button = Inactive<Button>("Cheat button");
-        var own = new ColorBlock { normalColor = new Color(1f, 1f, 1f), colorMultiplier = 2f };
+        var own = new ColorBlock { normalColor = new Color(1f, 1f, 1f), pressedColor = new Color(0.5f, 0.5f, 0.5f), colorMultiplier = 2f };
         button.colors = own;
         var cheatButton = button.gameObject.AddComponent<CheatButton>();
         var green = new Color(0f, 1f, 0f);
         cheatButton.ActivatedColor = green;
         button.gameObject.SetActive(true);
         cheatButton.ToggleCheat();
-        Assert.Equal(new ColorBlock { normalColor = green, highlightedColor = green, colorMultiplier = 1f }, button.colors);
+        Assert.Equal(own with { normalColor = green, highlightedColor = green, colorMultiplier = 1f }, button.colors);
         cheatButton.ToggleCheat();
         Assert.Equal(own, button.colors);
     }
