@@ -153,7 +153,7 @@ public class StreetsOfRageCheat : Cheat
 
 	public void ApplyThirdCheat()
 	{
-		if (!(_PhoenixManager != null))
+		if (_PhoenixManager == null)
 		{
 			return;
 		}
@@ -181,7 +181,7 @@ public class StreetsOfRageCheat : Cheat
 
 	public override void ApplyFirstCheat()
 	{
-		if (!(_PhoenixManager != null))
+		if (_PhoenixManager == null)
 		{
 			return;
 		}
@@ -206,7 +206,7 @@ public class StreetsOfRageCheat : Cheat
 
 	public override void ApplySecondCheat()
 	{
-		if (!(_PhoenixManager != null))
+		if (_PhoenixManager == null)
 		{
 			return;
 		}
@@ -338,7 +338,7 @@ public class StreetsOfRageCheat : Cheat
 		bool shouldStop = false;
 		while (!shouldStop)
 		{
-			if (!(_PhoenixManager != null))
+			if (_PhoenixManager == null)
 			{
 				yield return new WaitForSeconds(1f);
 				continue;
