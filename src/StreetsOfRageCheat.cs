@@ -99,7 +99,7 @@ public class StreetsOfRageCheat : Cheat
 		{
 			if (_PhoenixManager != null)
 			{
-				if (_PhoenixManager.GetValueAtAddress(16776960u, true) == 26)
+				if (_PhoenixManager.GetValueAtAddress(GAME_STATE_ADDRESS, true) == STATE_ROUND_END)
 				{
 					if (!_IsAlreadyShowAdsForThisLevel)
 					{
@@ -160,9 +160,9 @@ public class StreetsOfRageCheat : Cheat
 		if (IsInGamePlayState())
 		{
 			// The count read here is kept; AddLife later writes it plus one, so 3 lives becomes 4.
-			currentNumberOfLives = _PhoenixManager.GetValueAtAddress(16776992u, true);
+			currentNumberOfLives = _PhoenixManager.GetValueAtAddress(MORE_LIFE_ADDRESS, true);
 			// Only counts below 5 can be raised; at 5 or more the limit dialog is shown.
-			if (currentNumberOfLives < 5)
+			if (currentNumberOfLives < MORE_LIFE_CAP)
 			{
 				AskForAdWatchConfirmation("Life");
 			}
@@ -187,8 +187,8 @@ public class StreetsOfRageCheat : Cheat
 		}
 		if (IsInGamePlayState())
 		{
-			currentNumberOfContinues = _PhoenixManager.GetValueAtAddress(16776986u, true);
-			if (currentNumberOfContinues < 5)
+			currentNumberOfContinues = _PhoenixManager.GetValueAtAddress(MORE_CONTINUE_ADDRESS, true);
+			if (currentNumberOfContinues < MORE_CONTINUE_CAP)
 			{
 				AskForAdWatchConfirmation("Continues");
 				return;
@@ -213,15 +213,15 @@ public class StreetsOfRageCheat : Cheat
 		if (IsInGamePlayState())
 		{
 			// No special attack can be added while the round value is 7.
-			if (_PhoenixManager.GetValueAtAddress(16776962u, true) == 7)
+			if (_PhoenixManager.GetValueAtAddress(GAME_ROUND_ADDRESS, true) == LAST_ROUND_VALUE)
 			{
 				gameManager.CreateConfirmationDialog(string.Empty, MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_ERROR"),
 					MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_DISABLE_SA"));
 				return;
 			}
 			// Read as a single byte; AddSpecialAttack writes it back the same way.
-			currentNumberOfSpecialAttacks = _PhoenixManager.GetByteAtAddress(16776993u);
-			if (currentNumberOfSpecialAttacks < 5)
+			currentNumberOfSpecialAttacks = _PhoenixManager.GetByteAtAddress(MORE_SPECIAL_ATTACK_ADDRESS);
+			if (currentNumberOfSpecialAttacks < MORE_SPECIAL_ATTACK_CAP)
 			{
 				AskForAdWatchConfirmation("Special Attack");
 				return;
@@ -290,32 +290,32 @@ public class StreetsOfRageCheat : Cheat
 	{
 		// Clearing the handler first means one ad grants one reward.
 		_AdsManager.onActionRewardedVideoReceivedRewardEvent = null;
-		_PhoenixManager.SetByteAtAddress(16776993u, (uint)(currentNumberOfSpecialAttacks + 1));
+		_PhoenixManager.SetByteAtAddress(MORE_SPECIAL_ATTACK_ADDRESS, (uint)(currentNumberOfSpecialAttacks + MORE_SPECIAL_ATTACK_INCREMENT));
 		// Sets CheatEnabled in GameSave whenever a reward is applied.
 		GameSave.Instance.CheatEnabled = true;
 		string title = MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_SUCCESS");
 		// The shown count is read back from memory after the write.
-		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_MSA_DONE"), _PhoenixManager.GetByteAtAddress(16776993u));
+		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_MSA_DONE"), _PhoenixManager.GetByteAtAddress(MORE_SPECIAL_ATTACK_ADDRESS));
 		gameManager.CreateConfirmationDialog(data, title, content);
 	}
 
 	private void AddContinue(string data = null)
 	{
 		_AdsManager.onActionRewardedVideoReceivedRewardEvent = null;
-		_PhoenixManager.SetValueAtAddress(16776986u, (uint)(currentNumberOfContinues + 1));
+		_PhoenixManager.SetValueAtAddress(MORE_CONTINUE_ADDRESS, (uint)(currentNumberOfContinues + MORE_CONTINUE_INCREMENT));
 		GameSave.Instance.CheatEnabled = true;
 		string title = MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_SUCCESS");
-		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_MC_DONE"), _PhoenixManager.GetValueAtAddress(16776986u, true));
+		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_MC_DONE"), _PhoenixManager.GetValueAtAddress(MORE_CONTINUE_ADDRESS, true));
 		gameManager.CreateConfirmationDialog(data, title, content);
 	}
 
 	private void AddLife(string data = null)
 	{
 		_AdsManager.onActionRewardedVideoReceivedRewardEvent = null;
-		_PhoenixManager.SetValueAtAddress(16776992u, (uint)(currentNumberOfLives + 1));
+		_PhoenixManager.SetValueAtAddress(MORE_LIFE_ADDRESS, (uint)(currentNumberOfLives + MORE_LIFE_INCREMENT));
 		GameSave.Instance.CheatEnabled = true;
 		string title = MyClasses.MyLocalizationManager.LoadKey("_DIALOG_REWARDS_SUCCESS");
-		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_IN_GAME_ADS_REWARDED"), _PhoenixManager.GetValueAtAddress(16776992u, true));
+		string content = string.Format(MyClasses.MyLocalizationManager.LoadKey("_DIALOG_IN_GAME_ADS_REWARDED"), _PhoenixManager.GetValueAtAddress(MORE_LIFE_ADDRESS, true));
 		gameManager.CreateConfirmationDialog(data, title, content);
 	}
 
@@ -343,9 +343,9 @@ public class StreetsOfRageCheat : Cheat
 				yield return new WaitForSeconds(1f);
 				continue;
 			}
-			if (_PhoenixManager.GetValueAtAddress(16776960u, true) == 18)
+			if (_PhoenixManager.GetValueAtAddress(GAME_STATE_ADDRESS, true) == STATE_GAME_LAUNCH)
 			{
-				_PhoenixManager.SetValueAtAddress(16777158u, 0u);
+				_PhoenixManager.SetValueAtAddress(GAME_DIFFICULTY_ADDRESS, DIFFICULTY_EASY);
 				shouldStop = true;
 			}
 			yield return new WaitForSeconds(1f);
@@ -355,6 +355,6 @@ public class StreetsOfRageCheat : Cheat
 	public bool IsInGamePlayState()
 	{
 		// Callers must check _PhoenixManager for null first.
-		return _PhoenixManager.GetValueAtAddress(16776960u, true) == 22;
+		return _PhoenixManager.GetValueAtAddress(GAME_STATE_ADDRESS, true) == STATE_GAME_PLAY;
 	}
 }
