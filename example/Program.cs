@@ -19,14 +19,14 @@ scene.adsManager = ads;
 scene.phoenixManager = emulator;
 play.SetActive(true);
 Time.Step(1f);
-Console.WriteLine($"1. The cheat registered with the play scene: {scene.cheat == cheat}");
+Console.WriteLine($"The cheat registered with the play scene: {scene.cheat == cheat}");
 
 emulator.SetByteAtAddress(0xFFFF00, 22);
-Reward("2. More continues", 0xFFFF1A, 2, scene.cheat.ApplyFirstCheat);
-Reward("3. More special attacks", 0xFFFF21, 1, scene.cheat.ApplySecondCheat);
-Reward("4. More lives", 0xFFFF20, 3, cheat.ApplyThirdCheat);
+Reward("More continues", 0xFFFF1A, 2, scene.cheat.ApplyFirstCheat);
+Reward("More special attacks", 0xFFFF21, 1, scene.cheat.ApplySecondCheat);
+Reward("More lives", 0xFFFF20, 3, cheat.ApplyThirdCheat);
 
-Console.WriteLine("5. Round end, an interstitial loaded:");
+Console.WriteLine("Round end, an interstitial loaded:");
 ads.IsInterstitialLoaded = true;
 emulator.SetByteAtAddress(0xFFFF00, 26);
 cheat.StartEventShowInterstitialAdsOnEndLevel();
@@ -41,7 +41,7 @@ emulator.SetByteAtAddress(0xFFFFC6, 2);
 emulator.SetByteAtAddress(0xFFFF00, 18);
 cheat.StartEventSetEasyLevelOnLaunchGame();
 Time.Step(3f);
-Console.WriteLine($"6. Difficulty in RAM at launch, 2 before: {emulator.GetByteAtAddress(0xFFFFC6)}");
+Console.WriteLine($"Difficulty in RAM at launch, 2 before: {emulator.GetByteAtAddress(0xFFFFC6)}");
 Object.Destroy(play);
 
 var menu = Inactive("Menu");
@@ -68,21 +68,21 @@ foreach (var sceneObject in new[] { menu, cheatMenu, buttonObject, dialogObject 
     sceneObject.SetActive(true);
 Time.Step(1f);
 
-Console.WriteLine("7. Cheat button, toggled twice:");
+Console.WriteLine("Cheat button, toggled twice:");
 for (var press = 0; press < 2; press++)
 {
     cheatButton.ToggleCheat();
     Console.WriteLine("   " + button.colors.normalColor);
 }
-Console.WriteLine($"8. Cheat menu found after the first frame: {Object.FindObjectOfType<CheatUI>() != null}");
-Console.WriteLine($"9. Character buttons shown with character 1: {Shown()}");
+Console.WriteLine($"Cheat menu found after the first frame: {Object.FindObjectOfType<CheatUI>() != null}");
+Console.WriteLine($"Character buttons shown with character 1: {Shown()}");
 characterSwitch.OnCharacterSelected(3);
 Console.WriteLine($"   after choosing 3: {Shown()}");
-Console.WriteLine("10. Loading scene:");
+Console.WriteLine("Loading scene:");
 new GameObject("Loading").AddComponent<LoadingScene>();
 for (var frame = 0; frame < 6; frame++)
     Time.Step(0.1f);
-Console.WriteLine("11. Menu animation events:");
+Console.WriteLine("Menu animation events:");
 animator.PlayFlySfx();
 animator.PlayStMapSfx();
 animator.PlayHoodUpSfx();
@@ -97,10 +97,10 @@ static GameObject Inactive(string name)
     return gameObject;
 }
 
-void Reward(string job, uint address, uint count, Action apply)
+void Reward(string cheatName, uint address, uint count, Action apply)
 {
     emulator.SetByteAtAddress(address, count);
-    Console.WriteLine($"{job}, with {count}:");
+    Console.WriteLine($"{cheatName}, with {count}:");
     apply();
     Click(0);
     Time.Step(1f);
